@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class HapticFeedback : MonoBehaviour {
+
+    public void Impact() {
+        Handheld.Vibrate();
+    }
+
+}
