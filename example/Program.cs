@@ -66,7 +66,7 @@ public static class Program {
     internal static void Frame() {
         Send("Update");
         // The close clip ends within the frame.
-        if (panel.GetComponent<Animator>().state == "SkinSelectionClose") {
+        if (panel.gameObject.activeSelf && panel.GetComponent<Animator>().state == "SkinSelectionClose") {
             panel.gameObject.SendMessage("CloseAnimationFinished");
         }
     }
